@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Script to manager webviews in our app
+/// </summary>
+public class WebViewManager : MonoBehaviour {
+}

@@ -1,0 +1,199 @@
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+[JsonObject(MemberSerialization.OptIn)]
+public class WizardCharacter : Asset
+{
+    public List<Sprite> sprites;
+    [JsonProperty]
+    public string face;
+    [JsonProperty]
+    public string pose;
+    [JsonProperty]
+    public string emotion;
+    [JsonProperty]
+    public string outfit;
+    [JsonProperty]
+    public string skin_color;
+    [JsonProperty]
+    public string defaultOutfit;
+
+    public WizardCharacter(){}
+
+    /// <summary>
+    /// The copy shares the same sprites list and does not take the renderer.
+    /// </summary>
+    public WizardCharacter(WizardCharacter wizardCharacter) 
+    {
+        face = wizardCharacter.face;
+        pose = wizardCharacter.pose;
+        emotion = wizardCharacter.emotion;
+        outfit = wizardCharacter.outfit;
+        skin_color = wizardCharacter.skin_color;
+        defaultOutfit = wizardCharacter.defaultOutfit;
+        name = wizardCharacter.name;
+        position = wizardCharacter.position;
+        x = position.x;
+        y = position.y;
+        scale = wizardCharacter.scale;
+        sortingOrder = wizardCharacter.sortingOrder;
+        width = wizardCharacter.width;
+        height = wizardCharacter.height;
+        flipped = wizardCharacter.flipped;
+        keepInPlace = wizardCharacter.keepInPlace;
+        sprites = wizardCharacter.sprites;
+    }
+
+    public WizardCharacter(string face, string pose, string emotion, string outfit, string skin_color, string defaultOutfit)
+    {
+        this.face = face;
+        this.pose = pose;
+        this.emotion = emotion;
+        this.outfit = outfit;
+        this.skin_color = skin_color;
+        this.defaultOutfit = defaultOutfit;
+        name = ConstructNameString();        
+        position = Vector3.zero;
+        x = 0;
+        y = 0;
+        scale = 1;
+        // A sortingOrder of -1 and a size of 0 mean the character is not placed yet; the
+        // sprite-taking overloads fill in the size.
+        sortingOrder = -1;
+        width = 0;
+        height = 0;
+        flipped = false;
+        keepInPlace = false;
+        
+    }
+    public WizardCharacter(List<Sprite> sprites, string face, string pose, string emotion, string outfit, string skin_color, string defaultOutfit) : this(face, pose, emotion, outfit, skin_color, defaultOutfit)
+    {
+        this.sprites = sprites;
+        // The character's size comes from the first sprite, so all layers are assumed to share its
+        // dimensions.
+        width = sprites[0].texture.width;
+        height = sprites[0].texture.height;
+    }
+
+    public WizardCharacter(List<Sprite> sprites, string face, string pose, string emotion, string outfit, string skin_color, string defaultOutfit, Vector3 position, int sortingOrder) : this(sprites, face, pose, emotion, outfit, skin_color, defaultOutfit)
+    {
+        this.position = position;
+        x = position.x;
+        y = position.y;
+        this.sortingOrder = sortingOrder;     
+    }
+    
+    public override bool Contains(Vector3 position)
+    {
+
+        int textureWidth = (int)Math.Round(width * scale);
+        int textureHeight = (int)Math.Round(height * scale);
+
+        // This converts the point to texture pixels relative to the bottom-left corner, then
+        // inverts Y. Unless the character is flipped, X is mirrored too.
+        int faceX = (int)x + textureWidth / 2 - (int)(position.x);
+        int faceY = (int)y + textureHeight / 2 - (int)position.y;
+        faceY = textureHeight - faceY;
+
+        if (!flipped) 
+        {
+            faceX = textureWidth - faceX;
+        }
+
+        if (faceX >= textureWidth || faceY >= textureHeight || faceY < 0 || faceX < 0)
+        {
+            return false;
+        }
+
+        bool isNotInvisible = false;
+
+        foreach (Sprite s in sprites)
+        {
+            // The hit counts if any layer is more than 5% opaque at that pixel. Dividing by scale
+            // maps the scaled coordinates back to texture pixels.
+            if (s.texture.GetPixel((int)Math.Round(faceX / scale), (int)Math.Round(faceY / scale)).a > 0.05)
+            {
+                isNotInvisible = true;
+                break;
+            }
+        }
+        
+        return isNotInvisible;
+    }
+
+    public override void Appear()
+    {
+        renderer.Render(sprites, position, sortingOrder);
+    }
+
+    public void ReInitializeAndRender(List<Sprite> sprites, IRenderer renderer)
+    {
+        // The position is rebuilt from the saved x and y, because position itself is not
+        // serialized.
+        position = new Vector3(x, y, 0);
+        this.sprites = sprites;
+        this.renderer = renderer;
+        this.renderer.Flip(flipped);
+        renderer.Render(this.sprites, position, sortingOrder);
+    }
+
+    public void SetSprites(List<Sprite> sprites) 
+    {
+        // Layer 0 is the pose. Whichever of layers 1 and 2 is named "overall" is the outfit, and
+        // the other is the face.
+        string[] split1 = sprites[0].texture.name.Split('_');
+        string[] split2;
+        string[] split3;
+
+        if (sprites[2].texture.name.Contains("overall"))
+        {
+            split2 = split2 = sprites[2].texture.name.Split('_');
+            split3 = sprites[1].texture.name.Split('_');
+        }
+        else 
+        {
+            split2 = split2 = sprites[1].texture.name.Split('_');
+            split3 = sprites[2].texture.name.Split('_');
+        }
+   
+        this.sprites = sprites;
+        Debug.Log(sprites[2].texture.name);
+        // The face texture name must have at least 4 '_'-separated parts: face, skin, emotion and
+        // default outfit.
+        face = split3[0];
+        skin_color = split3[1];
+        emotion = split3[2];
+        defaultOutfit = split3[3];                   
+        outfit = split2[0];
+        pose = split1[0];
+        name = ConstructNameString();        
+        renderer.Render(this.sprites, position, sortingOrder);
+    }
+    
+    public string ConstructFaceString()
+    {
+        return face + "_" + skin_color + "_" + emotion + "_" + defaultOutfit;
+    }
+
+    public string ConstructOutfitString()
+    {
+        return outfit + "_" + pose;
+    }
+
+    public string ConstructPoseString()
+    {
+        return pose + "_" + skin_color;
+    }
+
+    /// <summary>
+    /// The name joins the outfit rather than defaultOutfit, so changing the outfit changes the
+    /// name.
+    /// </summary>
+    private string ConstructNameString()
+    {
+        return face + "_" + skin_color + "_" + emotion + "_" + outfit + "_" + pose;
+    }
+
+}

@@ -1,0 +1,11 @@
+	using UnityEngine;
+	using UnityEngine.SceneManagement;
+	using System.Runtime.Serialization.Formatters.Binary;
+	
+
+public class WizardData {
+    public Character2 character;
+
+    public WizardData(){
+    }
+}
