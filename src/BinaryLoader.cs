@@ -73,6 +73,33 @@ public class BinaryLoader : ILoader
         return new List<Panel>();
     }
 
+    /// <summary>The name is the one the character was saved under.</summary>
+    public WizardCharacter LoadCharacter(string name)
+    {
+        return LoadFile(ConfigAndCache.characterSaveDir + "/" + name.Replace("/", "_") + ".character") as WizardCharacter;
+    }
+
+    public Character2 LoadOldCharacter(string name)
+    {
+        return LoadFile(ConfigAndCache.characterSaveDir + "/" + name.Replace("/", "_") + ".oldcharacter") as Character2;
+    }
+
+    /// <summary>Null for a missing or broken file.</summary>
+    private object LoadFile(string filePath)
+    {
+        System.Environment.SetEnvironmentVariable("MONO_REFLECTION_SERIALIZER", "yes");
+        try
+        {
+            using (Stream stream = File.Open(filePath, FileMode.Open, FileAccess.Read))
+                return new BinaryFormatter().Deserialize(stream);
+        }
+        catch (Exception ex)
+        {
+            Debug.Log("Loading of " + filePath + " failed: " + ex);
+            return null;
+        }
+    }
+
     public List<WizardCharacter> LoadAllCharacters()
     {
         System.Environment.SetEnvironmentVariable("MONO_REFLECTION_SERIALIZER", "yes");

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
+using System.Collections.Generic;
 
 public class BinarySaver : ISaver
 {
@@ -74,5 +75,33 @@ public class BinarySaver : ISaver
             Debug.LogWarning("Save failed: " + ex);
         }
         Debug.Log("*************** END TRYING TO SAVE CHARACTER ***************");
+    }
+
+    public void Save(Character2 c2)
+    {
+        SaveFile(ConfigAndCache.characterSaveDir + "/" + c2.name.Replace("/", "_") + ".oldcharacter", c2);
+    }
+
+    /// <summary>
+    /// Kept in one file beside the characters, under an extension that LoadAllCharacters doesn't read.
+    /// </summary>
+    public void Save(List<Character> recentCharacters)
+    {
+        SaveFile(ConfigAndCache.characterSaveDir + "/recent.characters", recentCharacters);
+    }
+
+    private void SaveFile(string path, object content)
+    {
+        System.Environment.SetEnvironmentVariable("MONO_REFLECTION_SERIALIZER", "yes");
+        try
+        {
+            BinaryFormatter formatter = new BinaryFormatter();
+            using (FileStream saveFile = File.Create(path))
+                formatter.Serialize(saveFile, content);
+        }
+        catch (Exception ex)
+        {
+            Debug.LogWarning("Save failed: " + ex);
+        }
     }
 }
