@@ -643,7 +643,7 @@ public class TutorialManager : MonoBehaviour
         else {
             //load image for bubble
             tutorial.bubbleRendererDict[tutorial.currentBubble].sprite = ConfigAndCache.assetBundles["bubbles"]
-                .LoadAsset<Sprite>("assets/sprites/bubbles/" + fileName + ".png");
+                .LoadAsset<Sprite>("assets/sprites/bubbles/" + fileName + "-medium.png");
 
             //Increase sorting order
             tutorial.bubbleRendererDict[tutorial.currentBubble].sortingOrder = 100;
@@ -654,7 +654,8 @@ public class TutorialManager : MonoBehaviour
         input.interactable = true;
         input.ActivateInputField();
 
-        //Go to next state when input received.
+        //Go to next state when input received. One listener per input, however many picks came before.
+        input.onEndEdit.RemoveAllListeners();
         input.onEndEdit.AddListener((string s) =>
         {          
             tutorial.bubbleIterations++;

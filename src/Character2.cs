@@ -1,6 +1,7 @@
 using UnityEngine;
 using Newtonsoft.Json;
 
+[System.Serializable]
 [JsonObject(MemberSerialization.OptIn)]
 public class Character2 {
     [JsonProperty]
@@ -18,7 +19,9 @@ public class Character2 {
     [JsonProperty]
     public string clothSpritePath;
     
+    [System.NonSerialized]
     public Sprite characterSprite;
+    [System.NonSerialized]
     public Sprite clothSprite;
 
     public Character2()

@@ -4,6 +4,7 @@ using UnityEngine;
 /// <summary>
 /// A plain placeable object with no behaviour beyond Asset.
 /// </summary>
+[System.Serializable]
 public class PObject : Asset
 {
     public PObject()

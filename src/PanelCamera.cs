@@ -6,6 +6,7 @@ using UnityEngine;
 /// Only members marked JsonProperty are written to JSON; the view fields and the live position are
 /// rebuilt after loading.
 /// </summary>
+[System.Serializable]
 [JsonObject(MemberSerialization.OptIn)]
 public class PanelCamera
 {
@@ -27,8 +28,11 @@ public class PanelCamera
     private float scale; 
 
     public Panel panel;
+    [System.NonSerialized]
     private Vector3 position;
+    [System.NonSerialized]
     private Vector3 previousPosition;
+    [System.NonSerialized]
     private Vector3 offset;
 
 

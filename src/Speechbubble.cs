@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using System.ComponentModel;
 using UnityEngine;
 
+[System.Serializable]
 public class Speechbubble : Asset
 {
     /// <summary>

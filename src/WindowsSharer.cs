@@ -31,7 +31,7 @@ public class WindowsSharer : ISharer
         // The name goes down to the second, so a second save within the same second overwrites the
         // first file.
         string tempScreenshot = System.IO.Path.Combine(
-            System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyPictures),
+            System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyPictures, System.Environment.SpecialFolderOption.Create),
             "ComicCreator_" + System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
         System.IO.File.WriteAllBytes(tempScreenshot, data);
     }
@@ -44,7 +44,7 @@ public class WindowsSharer : ISharer
         Texture2D t = Helpers.Instance.TakeScreenshot(camera);
         byte[] data = t.EncodeToPNG();
         string tempScreenshot = System.IO.Path.Combine(
-            System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyPictures),
+            System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyPictures, System.Environment.SpecialFolderOption.Create),
             "ComicCreator_" + System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
         System.IO.File.WriteAllBytes(tempScreenshot, data);
     }

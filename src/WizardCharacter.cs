@@ -3,9 +3,11 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
+[Serializable]
 [JsonObject(MemberSerialization.OptIn)]
 public class WizardCharacter : Asset
 {
+    [NonSerialized]
     public List<Sprite> sprites;
     [JsonProperty]
     public string face;
