@@ -139,7 +139,7 @@ namespace UnityEngine
     {
         public float orthographicSize = 5;
         public RenderTexture targetTexture;
-        internal Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 1);
+        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 1);
 
         public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
 

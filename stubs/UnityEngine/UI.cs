@@ -111,6 +111,11 @@ namespace UnityEngine.UI
             if (focused == this)
                 focused = null;
         }
+
+        private void OnDisable()
+        {
+            DeactivateInputField();
+        }
     }
 
     public class GridLayoutGroup : MonoBehaviour
