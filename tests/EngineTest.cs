@@ -81,6 +81,14 @@ public abstract class EngineTest : IDisposable
         return sprite;
     }
 
+    /// <summary>A sample bundle, loaded once into ConfigAndCache as the game does.</summary>
+    protected static AssetBundle Bundle(string name)
+    {
+        if (!ConfigAndCache.assetBundles.ContainsKey(name))
+            ConfigAndCache.assetBundles.Add(name, AssetBundle.LoadFromFile(Path.Combine(Application.streamingAssetsPath, "AssetBundles", name)));
+        return ConfigAndCache.assetBundles[name];
+    }
+
     protected static GameObject MainCamera()
     {
         GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
