@@ -56,10 +56,8 @@ public class AssetTests : EngineTest
     public void ABubbleTogglesBigSmallMediumKeepingItsText()
     {
         MainCamera();
-        Bundle("bubble prefabs");
         BubbleView view = new GameObject("Bubble").AddComponent<BubbleView>();
-        Speechbubble bubble = new Speechbubble(Bundle("bubbles").LoadAsset<Sprite>("round_1-medium"), "round_1-medium", new Vector3(0.5f, 0.5f), true, view);
-        bubble.Appear();
+        Speechbubble bubble = NewBubble(view);
         bubble.text = "Hi";
         bubble.RenderText();
 

@@ -89,6 +89,15 @@ public abstract class EngineTest : IDisposable
         return ConfigAndCache.assetBundles[name];
     }
 
+    /// <summary>A medium round bubble at the viewport's centre, rendered by the view.</summary>
+    protected static Speechbubble NewBubble(BubbleView view)
+    {
+        Bundle("bubble prefabs");
+        Speechbubble bubble = new Speechbubble(Bundle("bubbles").LoadAsset<Sprite>("round_1-medium"), "round_1-medium", new Vector3(0.5f, 0.5f), true, view);
+        bubble.Appear();
+        return bubble;
+    }
+
     protected static GameObject MainCamera()
     {
         GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };

@@ -25,10 +25,8 @@ public class PanelCameraTests : EngineTest
     public void ZoomStaysWithinItsClampsAndRescalesOnlySpeechBubbles()
     {
         MainCamera();
-        Bundle("bubble prefabs");
         BubbleView bubbleView = new GameObject("Bubble").AddComponent<BubbleView>();
-        Speechbubble bubble = new Speechbubble(Bundle("bubbles").LoadAsset<Sprite>("round_1-medium"), "round_1-medium", new Vector3(0.5f, 0.5f), true, bubbleView);
-        bubble.Appear();
+        Speechbubble bubble = NewBubble(bubbleView);
         PObject lamp = new PObject(NewSprite("lamp", 300, 300), "lamp", Vector3.zero, new GameObject("Lamp").AddComponent<ObjectView>());
         PanelCamera camera = new PanelCamera(new Panel { assets = { bubble, lamp } }, new Vector3(0, 0, -10), 1200);
 

@@ -92,7 +92,6 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public override string ToString() => $"RGBA({r:0.###}, {g:0.###}, {b:0.###}, {a:0.###})";
     }
 
     public struct Rect
