@@ -62,8 +62,9 @@ public static class Program
         string[] prompts = new[] { m.startPrompt, m.finalPrompt, m.loadingScreen }.Where(p => p.activeInHierarchy).Select(p => p.name).ToArray();
         if (prompts.Length > 0)
             Console.WriteLine("open: " + string.Join(", ", prompts));
-        Console.WriteLine("buttons: " + string.Join(", ", scene.Clickable().Where(b => !scene.IsLock(b)).Select(b =>
-            b.name + (scene.Clickable().Any(l => scene.IsLock(l) && l.name == b.name) ? " (locked)" : "")
+        var buttons = scene.Clickable();
+        Console.WriteLine("buttons: " + string.Join(", ", buttons.Where(b => !scene.IsLock(b)).Select(b =>
+            b.name + (buttons.Any(l => scene.IsLock(l) && l.name == b.name) ? " (locked)" : "")
             + (b.transform.childCount > 0 && b.transform.GetChild(0).GetComponent<Image>().color.a < 1 ? " (placed)" : ""))));
     }
 
