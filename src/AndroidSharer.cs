@@ -17,7 +17,9 @@ public class AndroidSharer : ISharer {
 
     public IEnumerator Share(Camera camera)
     {
-        yield return null;
+        yield return new WaitForEndOfFrame();
+
+        ShareImage(Helpers.Instance.TakeScreenshot(camera));
     }
 
     public IEnumerator Share(Panel panel)
@@ -38,7 +40,11 @@ public class AndroidSharer : ISharer {
         {
             t = Helpers.Instance.TakeScreenshot();
         }
+        ShareImage(t);
+    }
 
+    private void ShareImage(Texture2D t)
+    {
         byte[] data = t.EncodeToPNG();
         string tempScreenshot = Path.Combine(Application.persistentDataPath, "ClarifiedComicCreator_" + System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
 

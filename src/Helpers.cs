@@ -81,10 +81,7 @@ public class Helpers : MonoBehaviour
         return Capture(camera, null);
     }
 
-    /// <summary>
-    /// Renders into a texture of the screen's size. The camera's target texture and the active render
-    /// texture stay set; the sharer resets them.
-    /// </summary>
+    /// <summary>Renders into a texture of the screen's size, then the camera draws to the screen again.</summary>
     private Texture2D Capture(Camera camera, Camera overlay)
     {
         RenderTexture renderTexture = new RenderTexture(Screen.width, Screen.height, 24);
@@ -99,6 +96,8 @@ public class Helpers : MonoBehaviour
         RenderTexture.active = renderTexture;
         Texture2D screenshot = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
         screenshot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+        camera.targetTexture = null;
+        RenderTexture.active = null;
         return screenshot;
     }
 

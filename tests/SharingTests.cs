@@ -32,6 +32,8 @@ public class SharingTests : EngineTest
         File.Delete(Pictures().Single());
         Share(new WindowsSharer().Share(Camera.main));
         Assert.Equal((Screen.width, Screen.height), PngSize(Pictures().Single()));
+        Assert.Null(Camera.main.targetTexture);
+        Assert.Null(RenderTexture.active);
     }
 
     [Fact]
@@ -57,7 +59,15 @@ public class SharingTests : EngineTest
         Assert.Equal((Screen.width, Screen.height), PngSize(shot));
         Assert.Contains(log, l => l.Contains("android.net.Uri.parse(file://" + shot + ")"));
         Assert.Contains(log, l => l.Contains("startActivity(") && l.Contains("createChooser"));
-        Assert.Null(Camera.main.targetTexture);
+
+        File.Delete(shot);
+        log.Clear();
+        Camera other = new GameObject("Other Camera").AddComponent<Camera>();
+        Share(new AndroidSharer().Share(other));
+        shot = Directory.GetFiles(Application.persistentDataPath, "*.png").Single();
+        Assert.Equal((Screen.width, Screen.height), PngSize(shot));
+        Assert.Contains(log, l => l.Contains("startActivity(") && l.Contains("createChooser"));
+        Assert.Null(other.targetTexture);
         Assert.Null(RenderTexture.active);
     }
 
@@ -72,5 +82,7 @@ public class SharingTests : EngineTest
         Share(new VoxelBustersSharer().Share(Camera.main));
         Assert.Contains("Share sheet: \"Share\" with an image of 1280x720", log);
         Assert.DoesNotContain(log, l => l.StartsWith("Analytics"));
+        Assert.Null(Camera.main.targetTexture);
+        Assert.Null(RenderTexture.active);
     }
 }
