@@ -70,8 +70,5 @@ public class AndroidSharer : ISharer {
         AndroidJavaObject chooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, "Share via");
         AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
         currentActivity.Call("startActivity", chooser);
-
-        Camera.main.targetTexture = null;
-        RenderTexture.active = null;
     }
 }
