@@ -14,7 +14,8 @@ public class TutorialScene
     public TutorialManager manager;
     public GameObject canvas;
 
-    public static TutorialScene Build()
+    /// <summary>A test may change the inspector fields, as another scene would set them, before the manager wakes.</summary>
+    public static TutorialScene Build(System.Action<TutorialManager> configure = null)
     {
         TutorialScene scene = new TutorialScene();
         GameObject mainCamera = new GameObject("Main Camera") { tag = "MainCamera" };
@@ -90,6 +91,7 @@ public class TutorialScene
                 bubbleOrders = new List<int> { 20, 21 }
             }
         };
+        configure?.Invoke(m);
         managerObject.SetActive(true);
         return scene;
     }

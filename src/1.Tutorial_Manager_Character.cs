@@ -95,6 +95,9 @@ public class TutorialManager : MonoBehaviour
         });
         back.onClick.AddListener(() =>
         {
+            // A template without characters starts at Backgrounds, so there is no step before it.
+            if (tutorial.state == TutorialState.Backgrounds && !tutorial.characterRenderers.ContainsKey(tutorial.currentCharacter))
+                return;
             if (tutorial.state == TutorialState.Backgrounds && tutorial.characterRenderers[tutorial.currentCharacter].sprite == null)
             {
                 tutorial.state = TutorialState.Characters;
@@ -542,10 +545,9 @@ public class TutorialManager : MonoBehaviour
             AssetBundle assetBundle = ConfigAndCache.assetBundles["backgrounds"];
             string[] assets = assetBundle.GetAllAssetNames();
 
-            // Fixed at four slots. A fifth matching background would throw, and fewer than four
-            // leave null slots. The array is assigned before the first yield, so later calls from
-            // each scroll see a non-empty cache and skip loading.
-            backgroundSpriteCache = new Sprite[4];
+            // One slot for each matching background. The array is assigned before the first yield,
+            // so later calls from each scroll see a non-empty cache and skip loading.
+            backgroundSpriteCache = new Sprite[assets.Count(a => tutorial.backgrounds.Exists(x => x.fileName + ".png" == a.Split('/').Last()))];
 
             //Get all assets from this bundle
             int spriteCacheCount = 0;
@@ -821,8 +823,7 @@ public class TutorialManager : MonoBehaviour
         //set each picture in the cache and change renderer location to chosen background
         for (int i = 0; i < backgroundSpriteCache.Length; i++)
         {
-            // Every cache slot must be filled before a background is clicked; a null slot throws
-            // here.
+            // Every cache slot must be filled before a background is clicked.
             if (fileName == backgroundSpriteCache[i].name)
             {
                 tutorial.backgroundRenderer.sprite = backgroundSpriteCache[i];

@@ -57,9 +57,9 @@ public abstract class EngineTest : IDisposable
         Frames();
     }
 
-    protected void StartTutorial()
+    protected void StartTutorial(Action<TutorialManager> configure = null)
     {
-        scene = TutorialScene.Build();
+        scene = TutorialScene.Build(configure);
         Frames();
     }
 

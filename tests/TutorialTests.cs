@@ -41,6 +41,28 @@ public class TutorialTests : EngineTest
     }
 
     [Fact]
+    public void ATemplateWithoutCharactersAndWithThreeBackgroundsStartsAtBackgroundsAndFinishes()
+    {
+        PlayerPrefs.SetInt("TutorialShown", 1);
+        StartTutorial(m =>
+        {
+            m.templates[0].characters = 0;
+            m.tutorial.backgrounds.RemoveAt(3);
+        });
+        Assert.Equal("Backgrounds", scene.manager.headerText.text);
+        // No step comes before the first one.
+        Click("back");
+        Assert.Equal("Backgrounds", scene.manager.headerText.text);
+
+        foreach (string name in new[] { "city", "lamp", "plant", "round_1" })
+            Click(name);
+        Type("Nobody here");
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal("city", ConfigAndCache.loadedPanel.background.name);
+        Assert.Equal(new Vector3(0, 120, -10), ConfigAndCache.loadedPanel.camera.GetPosition());
+    }
+
+    [Fact]
     public void AReturningUserStartsWithoutThePromptAndEndsInTheEditor()
     {
         PlayerPrefs.SetInt("TutorialShown", 1);
