@@ -16,7 +16,7 @@ public class BubbleView : RenderView {
         if (inputFieldContainer == null) {
             InstantiateBubbleInputFieldPrefab(clothingName, GAP_Y, order);
         }
-        else if (inputFieldContainer.name.Split('-')[0] != clothingName) {
+        else if (inputFieldContainer.name != "bubble-" + clothingName + "(Clone)") {
             Destroy(inputFieldContainer);
             string text = inputField.text;
             InstantiateBubbleInputFieldPrefab(clothingName, GAP_Y, order);

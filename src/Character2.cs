@@ -56,7 +56,7 @@ public class Character2 {
         pose = parts[0];
         character = parts[2];
         expression = parts[3];
-        character = characterSprite.name;
+        characterSpritePath = characterSprite.name;
         this.characterSprite = characterSprite;
         
         Resources.UnloadUnusedAssets();
@@ -65,7 +65,9 @@ public class Character2 {
     
     public void SetClothAndUnloadUnusedAssets(Sprite clothSprite)
     {
-        cloth = clothSprite.name;
+        string[] parts = clothSprite.name.Split('/');
+        cloth = parts[parts.Length-1];
+        clothSpritePath = clothSprite.name;
         this.clothSprite = clothSprite;
         
         Resources.UnloadUnusedAssets();

@@ -72,6 +72,9 @@ public class AssetTests : EngineTest
         Assert.Equal(1, view.transform.childCount);
         Assert.Equal("bubble-round-medium(Clone)", container.name);
         Assert.Equal("Hi", container.GetChild(0).GetComponent<InputField>().text);
+        // Rendered again at the same size, the bubble keeps its text field.
+        bubble.Appear();
+        Assert.Same(container, view.transform.GetChild(0));
         view.ChangeOrder(2);
         Assert.Equal(7, container.GetComponent<Canvas>().sortingOrder);
     }
@@ -86,8 +89,9 @@ public class AssetTests : EngineTest
 
         Sprite grin = NewSprite("side/body/hero/grin", 1, 1);
         character.SetCharacterAndUnloadUnusedAssets(grin);
-        character.SetClothAndUnloadUnusedAssets(NewSprite("dress", 1, 1));
-        Assert.Equal(("side", "grin", "dress"), (character.pose, character.expression, character.cloth));
+        character.SetClothAndUnloadUnusedAssets(NewSprite("outfits/dress", 1, 1));
+        Assert.Equal(("side", "hero", "grin", "dress"), (character.pose, character.character, character.expression, character.cloth));
+        Assert.Equal(("side/body/hero/grin", "outfits/dress"), (character.characterSpritePath, character.clothSpritePath));
         Assert.Same(grin, character.characterSprite);
 
         Character2 copy = character.GetCopy();
