@@ -19,7 +19,7 @@ public class BinaryLoader : ILoader
         {
             string filePath = ConfigAndCache.panelSaveDir + "/" + name + ".panel";
 
-            Stream TestFileStream = File.Open(filePath, FileMode.Open, FileAccess.Read);
+            using Stream TestFileStream = File.Open(filePath, FileMode.Open, FileAccess.Read);
             BinaryFormatter deserializer = new BinaryFormatter();
             Panel result = (Panel)deserializer.Deserialize(TestFileStream);
             TestFileStream.Close();
@@ -50,7 +50,7 @@ public class BinaryLoader : ILoader
             {
                 try
                 {
-                    Stream TestFileStream = File.Open(fileInfos[i].FullName, FileMode.Open, FileAccess.Read);
+                    using Stream TestFileStream = File.Open(fileInfos[i].FullName, FileMode.Open, FileAccess.Read);
                     BinaryFormatter deserializer = new BinaryFormatter();
                     Panel nextPanel = (Panel)deserializer.Deserialize(TestFileStream);
                     TestFileStream.Close();
@@ -114,7 +114,7 @@ public class BinaryLoader : ILoader
             {
                 try
                 {
-                    Stream TestFileStream = File.Open(fileInfos[i].FullName, FileMode.Open, FileAccess.Read);
+                    using Stream TestFileStream = File.Open(fileInfos[i].FullName, FileMode.Open, FileAccess.Read);
                     BinaryFormatter deserializer = new BinaryFormatter();
                     WizardCharacter nextCharacter = (WizardCharacter)deserializer.Deserialize(TestFileStream);
                     TestFileStream.Close();

@@ -44,13 +44,14 @@ public class BinarySaver : ISaver
         try
         {
             BinaryFormatter formatter = new BinaryFormatter();
-            FileStream saveFile = File.Create(ConfigAndCache.panelSaveDir + "/" + panel.fileName + ".panel");
+            using FileStream saveFile = File.Create(ConfigAndCache.panelSaveDir + "/" + panel.fileName + ".panel");
             formatter.Serialize(saveFile, panel);
             saveFile.Close();
         }
         catch (Exception ex)
         {
             Debug.LogWarning("Save failed: " + ex);
+            panel.isSaved = false;
         }
         Debug.Log("*************** END TRYING TO SAVE PANEL ***************");
         return tempFilename;
@@ -66,7 +67,7 @@ public class BinarySaver : ISaver
         try
         {
             BinaryFormatter formatter = new BinaryFormatter();
-            FileStream saveFile = File.Create(ConfigAndCache.characterSaveDir + "/" + filename + ".character");
+            using FileStream saveFile = File.Create(ConfigAndCache.characterSaveDir + "/" + filename + ".character");
             formatter.Serialize(saveFile, wc);
             saveFile.Close();
         }

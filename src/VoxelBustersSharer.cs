@@ -34,6 +34,8 @@ public class VoxelBustersSharer : ISharer
 
     public IEnumerator Share(Camera camera)
     {
+        // A camera's view is no panel: an earlier panel share's is not reported for it.
+        sharedPanel = null;
         yield return new WaitForEndOfFrame();
 
         Texture2D t = Helpers.Instance.TakeScreenshot(camera);
