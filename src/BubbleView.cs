@@ -11,21 +11,20 @@ public class BubbleView : RenderView {
         float GAP_Y = 0;
         float GAP_X = 0;
         string type = s.name.Split('_')[0];
-        string charName = s.name.Split('-')[1];
-        string clothingName = type + "-" + charName;
+        string size = s.name.Split('-')[1];
+        string bubbleName = type + "-" + size;
         if (inputFieldContainer == null) {
-            InstantiateBubbleInputFieldPrefab(clothingName, GAP_Y, order);
+            InstantiateBubbleInputFieldPrefab(bubbleName, GAP_Y, order);
         }
-        else if (inputFieldContainer.name != "bubble-" + clothingName + "(Clone)") {
+        else if (inputFieldContainer.name != "bubble-" + bubbleName + "(Clone)") {
             Destroy(inputFieldContainer);
             string text = inputField.text;
-            InstantiateBubbleInputFieldPrefab(clothingName, GAP_Y, order);
+            InstantiateBubbleInputFieldPrefab(bubbleName, GAP_Y, order);
             inputField.text = text;
         }
         else {
             inputFieldContainer.GetComponent<Canvas>().sortingOrder = order * SORTING_ORDER_INTERVAL + 1;
-            Vector2 bubbleTransform = new Vector2(GAP_X, GAP_Y);
-            inputFieldContainer.transform.localPosition = bubbleTransform;
+            inputFieldContainer.transform.localPosition = new Vector2(GAP_X, GAP_Y);
         }
 
         if (inputField.text == string.Empty) {
