@@ -95,16 +95,16 @@ public class WizardCharacter : Asset
 
         // This converts the point to texture pixels relative to the bottom-left corner, then
         // inverts Y. Unless the character is flipped, X is mirrored too.
-        int faceX = (int)x + textureWidth / 2 - (int)(position.x);
-        int faceY = (int)y + textureHeight / 2 - (int)position.y;
-        faceY = textureHeight - faceY;
+        int pixelX = (int)x + textureWidth / 2 - (int)(position.x);
+        int pixelY = (int)y + textureHeight / 2 - (int)position.y;
+        pixelY = textureHeight - pixelY;
 
         if (!flipped) 
         {
-            faceX = textureWidth - faceX;
+            pixelX = textureWidth - pixelX;
         }
 
-        if (faceX >= textureWidth || faceY >= textureHeight || faceY < 0 || faceX < 0)
+        if (pixelX >= textureWidth || pixelY >= textureHeight || pixelY < 0 || pixelX < 0)
         {
             return false;
         }
@@ -115,7 +115,7 @@ public class WizardCharacter : Asset
         {
             // The hit counts if any layer is more than 5% opaque at that pixel. Dividing by scale
             // maps the scaled coordinates back to texture pixels.
-            if (s.texture.GetPixel((int)Math.Round(faceX / scale), (int)Math.Round(faceY / scale)).a > 0.05)
+            if (s.texture.GetPixel((int)Math.Round(pixelX / scale), (int)Math.Round(pixelY / scale)).a > 0.05)
             {
                 isNotInvisible = true;
                 break;
@@ -145,31 +145,31 @@ public class WizardCharacter : Asset
     {
         // Layer 0 is the pose. Whichever of layers 1 and 2 is named "overall" is the outfit, and
         // the other is the face.
-        string[] split1 = sprites[0].texture.name.Split('_');
-        string[] split2;
-        string[] split3;
+        string[] poseParts = sprites[0].texture.name.Split('_');
+        string[] outfitParts;
+        string[] faceParts;
 
         if (sprites[2].texture.name.Contains("overall"))
         {
-            split2 = split2 = sprites[2].texture.name.Split('_');
-            split3 = sprites[1].texture.name.Split('_');
+            outfitParts = sprites[2].texture.name.Split('_');
+            faceParts = sprites[1].texture.name.Split('_');
         }
         else 
         {
-            split2 = split2 = sprites[1].texture.name.Split('_');
-            split3 = sprites[2].texture.name.Split('_');
+            outfitParts = sprites[1].texture.name.Split('_');
+            faceParts = sprites[2].texture.name.Split('_');
         }
    
         this.sprites = sprites;
         Debug.Log(sprites[2].texture.name);
         // The face texture name must have at least 4 '_'-separated parts: face, skin, emotion and
         // default outfit.
-        face = split3[0];
-        skin_color = split3[1];
-        emotion = split3[2];
-        defaultOutfit = split3[3];                   
-        outfit = split2[0];
-        pose = split1[0];
+        face = faceParts[0];
+        skin_color = faceParts[1];
+        emotion = faceParts[2];
+        defaultOutfit = faceParts[3];                   
+        outfit = outfitParts[0];
+        pose = poseParts[0];
         name = ConstructNameString();        
         renderer.Render(this.sprites, position, sortingOrder);
     }
