@@ -106,10 +106,10 @@ public class PanelCamera
 
     public void TryToZoom(float amount)
     {        
-        float prospection = Camera.main.orthographicSize;
+        float currentSize = Camera.main.orthographicSize;
         // Zoom is clamped to between 400 and 4096, both divided by the correction factor. With a
         // factor of 2 the range is 200 to 2048.
-        float zoom = Mathf.Clamp(prospection + amount, MAX_ZOOM_IN / ConfigAndCache.aspectRatioCorrectionFactor, 4096 / ConfigAndCache.aspectRatioCorrectionFactor);
+        float zoom = Mathf.Clamp(currentSize + amount, MAX_ZOOM_IN / ConfigAndCache.aspectRatioCorrectionFactor, 4096 / ConfigAndCache.aspectRatioCorrectionFactor);
         ZoomCamera(zoom);
      
     }

@@ -101,8 +101,8 @@ public class TextboxView : MonoBehaviour {
             return true;
         }
         // Translate world position to screen position
-        Vector3 spritePosition = Camera.main.WorldToScreenPoint(position);
-        return RectTransformUtility.RectangleContainsScreenPoint(inputField.GetComponent<RectTransform>(), new Vector2(spritePosition.x, spritePosition.y), textBoxCam);
+        Vector3 screenPosition = Camera.main.WorldToScreenPoint(position);
+        return RectTransformUtility.RectangleContainsScreenPoint(inputField.GetComponent<RectTransform>(), new Vector2(screenPosition.x, screenPosition.y), textBoxCam);
     }
 
     public void Render() {
@@ -124,33 +124,33 @@ public class TextboxView : MonoBehaviour {
 
     IEnumerator FlashActive() {
         // Reset color
-        Image sr = inputField.GetComponent<Image>();
-        sr.color = new Color(1, 1, 1, 1);
+        Image image = inputField.GetComponent<Image>();
+        image.color = new Color(1, 1, 1, 1);
         bool turnAround = false;
         float speed = 2f;
         while (active) {
             if (!inEditMode) {
-                if (sr.color.b <= 0.25f) {
+                if (image.color.b <= 0.25f) {
                     turnAround = true;
                 }
-                else if (sr.color.b >= 1) {
+                else if (image.color.b >= 1) {
                     turnAround = false;
                 }
 
                 if (!turnAround) {
-                    sr.color = Vector4.MoveTowards(sr.color, new Vector4(1, 0.25f, 0.25f, 1f), Time.deltaTime * speed);
+                    image.color = Vector4.MoveTowards(image.color, new Vector4(1, 0.25f, 0.25f, 1f), Time.deltaTime * speed);
                 }
                 else {
-                    sr.color = Vector4.MoveTowards(sr.color, Vector4.one, Time.deltaTime * speed);
+                    image.color = Vector4.MoveTowards(image.color, Vector4.one, Time.deltaTime * speed);
                 }
             }
             else {
-                sr.color = new Color(1, 1, 1, 1);
+                image.color = new Color(1, 1, 1, 1);
                 turnAround = false;
             }
             yield return null;
         }
-        sr.color = new Color(1, 1, 1, 1);
+        image.color = new Color(1, 1, 1, 1);
         yield return null;
     }
 }
