@@ -19,10 +19,10 @@ public class BinaryLoader : ILoader
         {
             string filePath = ConfigAndCache.panelSaveDir + "/" + name + ".panel";
 
-            using Stream TestFileStream = File.Open(filePath, FileMode.Open, FileAccess.Read);
+            using Stream stream = File.Open(filePath, FileMode.Open, FileAccess.Read);
             BinaryFormatter deserializer = new BinaryFormatter();
-            Panel result = (Panel)deserializer.Deserialize(TestFileStream);
-            TestFileStream.Close();
+            Panel result = (Panel)deserializer.Deserialize(stream);
+            stream.Close();
 
             result.fileName = name;
             Debug.Log("*************** END TRYING TO LOAD PANEL (SUCC) ***************");
@@ -50,10 +50,10 @@ public class BinaryLoader : ILoader
             {
                 try
                 {
-                    using Stream TestFileStream = File.Open(fileInfos[i].FullName, FileMode.Open, FileAccess.Read);
+                    using Stream stream = File.Open(fileInfos[i].FullName, FileMode.Open, FileAccess.Read);
                     BinaryFormatter deserializer = new BinaryFormatter();
-                    Panel nextPanel = (Panel)deserializer.Deserialize(TestFileStream);
-                    TestFileStream.Close();
+                    Panel nextPanel = (Panel)deserializer.Deserialize(stream);
+                    stream.Close();
 
                     nextPanel.fileName = fileInfos[i].Name.Substring(0, fileInfos[i].Name.LastIndexOf(".panel"));
                     result.Add(nextPanel);
@@ -114,10 +114,10 @@ public class BinaryLoader : ILoader
             {
                 try
                 {
-                    using Stream TestFileStream = File.Open(fileInfos[i].FullName, FileMode.Open, FileAccess.Read);
+                    using Stream stream = File.Open(fileInfos[i].FullName, FileMode.Open, FileAccess.Read);
                     BinaryFormatter deserializer = new BinaryFormatter();
-                    WizardCharacter nextCharacter = (WizardCharacter)deserializer.Deserialize(TestFileStream);
-                    TestFileStream.Close();
+                    WizardCharacter nextCharacter = (WizardCharacter)deserializer.Deserialize(stream);
+                    stream.Close();
 
                     result.Add(nextCharacter);
                 }
