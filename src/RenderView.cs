@@ -114,7 +114,6 @@ public abstract class RenderView : MonoBehaviour, IRenderer {
 
     public virtual void Render(List<Sprite> sprites, Vector3 position, int order) {
         transform.position = position;
-        GameObject spriteGameObject = gameObject;
 
         int sortingOrder = order * SORTING_ORDER_INTERVAL;
         for (int i = 0; i < sprites.Count; i++) {

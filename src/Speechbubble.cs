@@ -85,7 +85,7 @@ public class Speechbubble : Asset
     {
         for (int i = 0; i < sizes.Length; i++) 
         {
-            if (sizes[i].ToString() == size) 
+            if (sizes[i] == size) 
             {
                 this.size = i;
                 break;
