@@ -494,8 +494,8 @@ public class TutorialManager : MonoBehaviour
 
     string parseAssetNameFromFullName(string fullAssetName)
     {
-        string[] temp = fullAssetName.Split('/');
-        string fileName = temp[temp.Length - 1];
+        string[] parts = fullAssetName.Split('/');
+        string fileName = parts[parts.Length - 1];
         // Drops the last four characters, assuming a three-letter extension.
         // "assets/sprites/objects/lamp.png" gives "lamp". A file part shorter than four characters
         // throws.
