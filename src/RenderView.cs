@@ -68,7 +68,7 @@ public abstract class RenderView : MonoBehaviour, IRenderer {
         bool turnAround = false;
         float speed = 2f;
         foreach (SpriteRenderer sr in spriteRenderers) {
-            sr.color = new Color(1, 1, 1, 1);
+            sr.color = Color.white;
         }
         
         while (active) {
@@ -91,7 +91,7 @@ public abstract class RenderView : MonoBehaviour, IRenderer {
         }
 
         foreach (SpriteRenderer sr in spriteRenderers) {
-            sr.color = new Color(1, 1, 1, 1);
+            sr.color = Color.white;
         }
         yield return null;
     }

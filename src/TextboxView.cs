@@ -125,7 +125,7 @@ public class TextboxView : MonoBehaviour {
     IEnumerator FlashActive() {
         // Reset color
         Image image = inputField.GetComponent<Image>();
-        image.color = new Color(1, 1, 1, 1);
+        image.color = Color.white;
         bool turnAround = false;
         float speed = 2f;
         while (active) {
@@ -145,12 +145,12 @@ public class TextboxView : MonoBehaviour {
                 }
             }
             else {
-                image.color = new Color(1, 1, 1, 1);
+                image.color = Color.white;
                 turnAround = false;
             }
             yield return null;
         }
-        image.color = new Color(1, 1, 1, 1);
+        image.color = Color.white;
         yield return null;
     }
 }

@@ -803,7 +803,7 @@ public class TutorialManager : MonoBehaviour
             AssetScroll objectScroll = tutorial.assetScrolls.Find(x => x.state == TutorialState.Objects);
             // Find works because the thumbnail's root object, which carries the button, was
             // renamed to the sprite name.
-            objectScroll.parent.Find(fileName).GetChild(0).GetComponent<Image>().color = new Color(1, 1, 1, 1);
+            objectScroll.parent.Find(fileName).GetChild(0).GetComponent<Image>().color = Color.white;
 
             tutorial.objectIterations--;
             return;
